@@ -126,8 +126,8 @@ public class GameManager : MonoBehaviour
         // Waits for the game-won or game-lost screen coroutine to finish, so the ad and the
         // restart come only after it.
         yield return StartCoroutine(_uiManager.SetGameState(gameState == Enums.GameState.RIDDLE_WON
-            ? Enums.GameState.GAME_WON
-            : Enums.GameState.GAME_LOST));
+            ? Enums.GameState.GAME_FINISHED_RIDDLE_WON
+            : Enums.GameState.GAME_FINISHED_RIDDLE_LOST));
         // The ad is shown only if loading has already finished; otherwise it is skipped, with no
         // waiting.
         if (_interstitial.IsLoaded()) {
