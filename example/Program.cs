@@ -38,7 +38,10 @@ public class Program
     {
         Do(command);
         Pass(SETTLE_SECONDS);
-        Console.WriteLine(Screen());
+        if (!quit)
+        {
+            Console.WriteLine(Screen());
+        }
     }
 
     public void Do(string command)

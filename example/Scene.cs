@@ -42,7 +42,7 @@ public class Scene
         Button("Hebrew", ui.languagesLandscape, () => ui.LanguageChosen(1), out ui.hebrewButtonLandscapeText);
         ui.englishButtonPortraitText.text = ui.englishButtonLandscapeText.text = "English";
         ui.hebrewButtonPortraitText.text = ui.hebrewButtonLandscapeText.text = "עברית";
-        Button("exitLanguages", ui.languagePanel, ui.ExitChangeLnaguageClicked, out ui.exitLanguagesButtonText);
+        Button("close", ui.languagePanel, ui.ExitChangeLnaguageClicked, out ui.exitLanguagesButtonText);
         ui.categoriesWrapper = Row("categoriesWrapper", menu);
         Button("sport", ui.categoriesWrapper, () => gameManager.MainCategoryChosen("sport"), out ui.sportButtonText);
         Button("music", ui.categoriesWrapper, () => gameManager.MainCategoryChosen("music"), out ui.musicButtonText);
@@ -63,7 +63,7 @@ public class Scene
         ui.numberOfRiddlesWonInStreak = Statistic("streak", ui.statisticsWrapper, out ui.riddlesStreakText);
         ui.toolbarWrapper = Row("toolbar", ui.statisticsWrapper);
         Toggle("sound", ui.toolbarWrapper, ui.ToggleSound, out ui.soundButtonText);
-        Toggle("backToMenu", ui.toolbarWrapper, ui.QuitBackToMenuRequested, out ui.backToMenuText);
+        Toggle("back to menu", ui.toolbarWrapper, ui.QuitBackToMenuRequested, out ui.backToMenuText);
         ui.uiHangman = Picture("gallows", inGame);
         ui.uiHangman.AddComponent<RiddleLostAnimation>().enabled = false;
         ui.uiRiddle = Child("riddle", inGame);
@@ -84,13 +84,13 @@ public class Scene
         ui.versionNumber = Text("version", ui.aboutPanel, out _);
         ui.homepageUrl = Text("homepage", ui.aboutPanel, out _);
         OnClick(ui.homepageUrl.AddComponent<Button>().onClick, ui.GoToHomepage);
-        ui.closeButton = Button("closeAbout", ui.aboutPanel, () => ui.ToggleShowAboutCanvas(false), out ui.closeAboutButtonText);
+        ui.closeButton = Button("close", ui.aboutPanel, () => ui.ToggleShowAboutCanvas(false), out ui.closeAboutButtonText);
 
         var subCategoriesCanvas = Canvas("sub-categories", out ui.subCategoriesCanvas);
         var subCategories = subCategoriesCanvas.AddComponent<SubCategories>();
         subCategories.subCategoriesWrapper = Child("subCategoriesWrapper", subCategoriesCanvas).GetComponent<RectTransform>();
-        Button("randomCategory", subCategoriesCanvas, subCategories.RandomCategoryChosen, out ui.randomCategoryButtonText);
-        Button("closeSubCategories", subCategoriesCanvas, ui.QuitSubCategories, out ui.closeSubCategoriesButtonText);
+        Button("random category", subCategoriesCanvas, subCategories.RandomCategoryChosen, out ui.randomCategoryButtonText);
+        Button("close", subCategoriesCanvas, ui.QuitSubCategories, out ui.closeSubCategoriesButtonText);
 
         // A prefab is kept under an inactive object, so it never runs; its copies do.
         var prefabs = new GameObject("prefabs");

@@ -52,7 +52,11 @@ namespace UnityEngine
             (Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("he") ? SystemLanguage.Hebrew : SystemLanguage.English;
 
         public static void OpenURL(string url) { PlayerLoop.Print("open " + url); }
-        public static void Quit() { quitting?.Invoke(); }
+        public static void Quit()
+        {
+            PlayerLoop.Print("quit");
+            quitting?.Invoke();
+        }
     }
 
     /// <summary>Saved preferences, kept as key=value lines in a file beside the build.</summary>
