@@ -136,15 +136,15 @@ public class Program
         }
         if (text != null && text.text.Length > 0)
         {
-            return Shown(text);
+            return Drawn(text);
         }
         return image != null ? $"<{image.sprite.name}>" : null;
     }
 
-    private static string Label(GameObject button) => Shown(button.GetComponentsInChildren<TextMeshProUGUI>().FirstOrDefault());
+    private static string Label(GameObject button) => Drawn(button.GetComponentsInChildren<TextMeshProUGUI>().FirstOrDefault());
 
     /// <summary>The text as drawn: upper case where the style says so, and marked with stars where coloured.</summary>
-    private static string Shown(TextMeshProUGUI text)
+    private static string Drawn(TextMeshProUGUI text)
     {
         if (text == null)
         {

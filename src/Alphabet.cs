@@ -37,7 +37,7 @@ public class Alphabet : MonoBehaviour
         {
             string letter = character.ToString();
             Button button = null;
-            button = Common.CreateButton(letter, canvas, uiManager, letter, () =>
+            button = Common.CreateButton(letter, canvas, uiManager, () =>
             {
                 button.interactable = false;
                 gameManager.LetterChosen(letter);

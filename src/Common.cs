@@ -12,10 +12,10 @@ public static class Common
         return ratio < 1.5f;
     }
 
-    /// <summary>A button under parent, labelled in the language's font and direction.</summary>
-    public static GameObject CreateButton(string name, Transform parent, UIManager uiManager, string label, UnityAction onClick)
+    /// <summary>A button under parent, named by its label in the language's font and direction.</summary>
+    public static GameObject CreateButton(string label, Transform parent, UIManager uiManager, UnityAction onClick)
     {
-        var button = new GameObject(name);
+        var button = new GameObject(label);
         button.transform.parent = parent;
         button.AddComponent<Button>().onClick.AddListener(onClick);
         var text = new GameObject("label");

@@ -23,7 +23,7 @@ public class SubCategories : MonoBehaviour
         _subCategoryButtons.Clear();
         foreach (var category in subCategories)
         {
-            _subCategoryButtons.Add(Common.CreateButton(category.name, subCategoriesWrapper, uiManager, category.name,
+            _subCategoryButtons.Add(Common.CreateButton(category.name, subCategoriesWrapper, uiManager,
                 () => gameManager.StartGame(category)));
         }
     }
