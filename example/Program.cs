@@ -101,11 +101,10 @@ public class Program
 
     private static void Draw(GameObject parent, List<string> lines)
     {
-        foreach (var child in parent.transform.GetComponentsInChildren<Transform>().Where(t => t.parent == parent.transform && t.gameObject.activeSelf))
+        foreach (var child in ActiveChildren(parent))
         {
             var row = child.GetComponent<HorizontalLayoutGroup>();
-            var items = row == null ? new[] { child.gameObject } : child.GetComponentsInChildren<Transform>()
-                .Where(t => t.parent == child.transform && t.gameObject.activeSelf).Select(t => t.gameObject).ToArray();
+            var items = row == null ? new[] { child } : ActiveChildren(child);
             if (row != null && row.reverseArrangement)
             {
                 Array.Reverse(items);
@@ -118,10 +117,13 @@ public class Program
             }
             if (row == null && child.GetComponent<Selectable>() == null)
             {
-                Draw(child.gameObject, lines);
+                Draw(child, lines);
             }
         }
     }
+
+    private static GameObject[] ActiveChildren(GameObject parent) => parent.GetComponentsInChildren<Transform>()
+        .Where(t => t.parent == parent.transform && t.gameObject.activeSelf).Select(t => t.gameObject).ToArray();
 
     private static string Item(GameObject gameObject)
     {
