@@ -62,6 +62,7 @@ public class GameManager : MonoBehaviour
     {
         var adUnitId = "YOUR_AD_UNIT_ID";
 
+        this._interstitial?.Destroy();
         this._interstitial = new InterstitialAd(adUnitId);
 
         AdRequest request = new AdRequest.Builder()

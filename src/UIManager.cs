@@ -171,7 +171,7 @@ public class UIManager : MonoBehaviour
     {
         field.font = _isHebrew ? hebrewFont : englishFont;
         field.fontStyle = _isHebrew ? FontStyles.Normal : FontStyles.Bold;
-        field.fontStyle = FontStyles.UpperCase;
+        field.fontStyle |= FontStyles.UpperCase;
         // Hebrew text is marked right-to-left so TextMeshPro lays the characters out in reading
         // order.
         field.isRightToLeftText = _isHebrew;

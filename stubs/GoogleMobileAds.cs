@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api): an interstitial loads a blank
-// placeholder ad and prints when it is shown. No ad service is reached.
+// placeholder ad and prints when it is shown or destroyed. No ad service is reached.
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -28,5 +28,11 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => _loaded;
         public void Show() { PlayerLoop.Print("ad: shown"); }
+
+        public void Destroy()
+        {
+            _loaded = false;
+            PlayerLoop.Print("ad: destroyed");
+        }
     }
 }

@@ -189,6 +189,7 @@ public class Jobs : IDisposable
         Assert.DoesNotContain("ad: shown", _output.ToString());
         _program.Pass(7);
         Assert.Contains("ad: shown", _output.ToString());
+        Assert.Contains("ad: destroyed", _output.ToString());
         Assert.DoesNotContain("fireworks", Screen);
         Assert.Contains("LEFT 3\nWON 0\nLOST 0", Screen);
     }
