@@ -20,12 +20,12 @@ public class Alphabet : MonoBehaviour
 
     private void Awake()
     {
-        UIManager.tempEventName += OnOrientationChanged;
+        UIManager.LayoutOrientationChanged += OnOrientationChanged;
     }
 
     private void OnDestroy()
     {
-        UIManager.tempEventName -= OnOrientationChanged;
+        UIManager.LayoutOrientationChanged -= OnOrientationChanged;
     }
 
     public void Create(RectTransform canvas, GameManager gameManager)

@@ -52,7 +52,7 @@ public class UIManager : MonoBehaviour
     /// <summary>
     /// This is raised on every layout change with the in-game canvas and the chosen orientation.
     /// </summary>
-    public static event OrientationChanged tempEventName;
+    public static event OrientationChanged LayoutOrientationChanged;
     #region Awake, Start
     // Use this for initialization
     void Awake() {
@@ -601,7 +601,7 @@ public class UIManager : MonoBehaviour
         // only ever see LandscapeLeft or Portrait.
         _layoutOrientation = ScreenOrientation.LandscapeLeft;
         // Listeners lay out their own elements on the in-game canvas for the new orientation.
-        tempEventName(_inGameCanvasTransform, _layoutOrientation);
+        LayoutOrientationChanged(_inGameCanvasTransform, _layoutOrientation);
 
         changeLanguageLandscape.SetActive(true);
         languagesLandscape.SetActive(true);
@@ -645,7 +645,7 @@ public class UIManager : MonoBehaviour
     private void UsePortraitLayout()
     {
         _layoutOrientation = ScreenOrientation.Portrait;
-        tempEventName(_inGameCanvasTransform, _layoutOrientation);
+        LayoutOrientationChanged(_inGameCanvasTransform, _layoutOrientation);
 
         changeLanguageLandscape.SetActive(false);
         languagesLandscape.SetActive(false);
