@@ -455,7 +455,7 @@ public class UIManager : MonoBehaviour
         ChangeToolbarInteractability(false);
         _alphabetScript.ChangeInteractability(false);
         uiHangman.SetActive(false);
-        GameObject firework = Instantiate(fireworkPrefab) as GameObject;
+        GameObject firework = Instantiate(fireworkPrefab);
         yield return new WaitForSeconds(7);
         Destroy(firework);
         uiHangman.SetActive(true);
